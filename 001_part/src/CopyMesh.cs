@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CopyMesh : MonoBehaviour
+{
+	public MeshFilter otherMesh;
+
+	private Mesh thisMesh;
+
+	public void Start()
+	{
+		this.thisMesh = ((MeshFilter)base.GetComponent(typeof(MeshFilter))).mesh;
+	}
+
+	public void Update()
+	{
+		this.thisMesh = this.otherMesh.mesh;
+		MeshCollider meshCollider = base.GetComponent<MeshCollider>();
+	}
+}
