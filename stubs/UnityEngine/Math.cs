@@ -175,6 +175,7 @@ public struct Color
     public override bool Equals(object o) => o is Color c && (r, g, b, a).Equals((c.r, c.g, c.b, c.a));
     public override int GetHashCode() => HashCode.Combine(r, g, b, a);
     public override string ToString() => Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
+    public static Color Lerp(Color a, Color b, float t) { t = Mathf.Clamp01(t); return new(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
     static byte B(float v) => (byte)Math.Round(Mathf.Clamp01(v) * 255f);
     public static implicit operator Color32(Color c) => new(B(c.r), B(c.g), B(c.b), B(c.a));
     public static implicit operator Color(Color32 c) => new(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);

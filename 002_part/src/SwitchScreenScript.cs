@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The loading scene's script; Target is the level it goes on to.
+public class SwitchScreenScript : MonoBehaviour
+{
+    public static string Target;
+}

@@ -1,0 +1,134 @@
+using UnityEngine;
+
+// Level 1: the main menu of part 002. Screens slide between a shown (0) and a hidden (1) place; buttons send their message to the menu.
+public static class MenuScene
+{
+    static GameObject O(string name, Transform parent, bool active = true)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent, false);
+        g.SetActive(active);
+        return g;
+    }
+
+    static T C<T>(string name, Transform parent) where T : Component => O(name, parent).AddComponent<T>();
+
+    static AnimateTweenUsingPositionArray Slide(string name, Transform parent, Vector3 shown)
+    {
+        var s = C<AnimateTweenUsingPositionArray>(name, parent);
+        s.positions = new[] { shown, shown + new Vector3(0f, 20f, 0f) };
+        s.transform.position = s.positions[1];
+        return s;
+    }
+
+    static GameObject[] Marks(string name, Transform parent, int count)
+    {
+        var marks = new GameObject[count];
+        for (int i = 0; i < count; i++) marks[i] = O(name, O(name + " item " + (i + 1), parent).transform);
+        return marks;
+    }
+
+    public static void Build()
+    {
+        new GameObject("Tapdaq").AddComponent<TapdaqManager>();
+        var m = new GameObject("MainMenu").AddComponent<MainMenu>();
+        var ui = m.transform;
+        m.anim = m.gameObject.AddComponent<Animator>();
+        m.fadeOverlay = C<CameraFade>("Fade", ui);
+        m.door = O("Door", ui);
+        m.waitingBG = O("WaitingBG", ui);
+        m.PlayButton = O("PlayButton", ui);
+        m.ModeObj = O("Modes", ui, false);
+        m.WeaponLockingItem = O("WeaponLock", ui);
+        m.connectingScreenTxt = C<TextMesh>("Connecting", ui);
+        m.energyRefillSound = C<AudioSource>("RefillSound", ui);
+        m.energyConsumedSound = C<AudioSource>("EnergySound", ui);
+        m.levelUpSound = C<AudioSource>("LevelUpSound", ui);
+
+        var bar = C<TopBarManipulator>("TopBar", ui);
+        m.TopBar = bar.gameObject;
+        bar.menuItems = O("MenuItems", bar.transform);
+        m.StoreButton = O("StoreButton", bar.menuItems.transform);
+        m.LeaderBoardButton = O("LeaderboardButton", bar.menuItems.transform);
+        m.coinCurrency = C<TextMesh>("Coins", bar.transform);
+        m.cashCurrency = C<TextMesh>("Cash", bar.transform);
+        m.levelNumber = C<TextMesh>("Level", bar.transform);
+        m.levelBar = O("LevelBar", bar.transform).transform;
+        m.mEnergyBar = C<EnergyBar>("EnergyBar", bar.transform);
+
+        m.BackButton = Slide("BackButton", ui, new Vector3(-8f, 4f, 0f));
+        m.Energy = Slide("EnergyView", ui, Vector3.zero);
+        m.energyFillButton = O("RefillButton", m.Energy.transform);
+        m.energyFillText = C<TextMesh>("FillText", m.Energy.transform);
+        m.energyTime = C<TextMesh>("Time", m.Energy.transform);
+        m.LevelScreen = Slide("StoryLevels", ui, Vector3.zero);
+        m.RiotLevelScreen = Slide("RiotLevels", ui, Vector3.zero);
+        m.RateUs = Slide("RateUs", ui, Vector3.zero);
+        m.LevelUp = Slide("LevelUp", ui, Vector3.zero);
+        m.levelUpScreenVal = C<TextMesh>("Value", m.LevelUp.transform);
+        m.levelUpScreenReward = C<TextMesh>("Reward", m.LevelUp.transform);
+        m.IAPScreen = Slide("IAPScreen", ui, Vector3.zero);
+        m.IAPScreen.gameObject.AddComponent<IAPScreenManager>().cashPanel = O("CashPanel", m.IAPScreen.transform, false);
+
+        m.LevelsMain = Slide("LevelsMain", ui, Vector3.zero);
+        m.levels = m.LevelsMain.gameObject.AddComponent<LevelButtonsInitializer>();
+        m.levels.chapters = new GameObject[3];
+        m.levels.levelLocks = new GameObject[30];
+        for (int c = 0; c < 3; c++)
+        {
+            m.levels.chapters[c] = O("Chapter" + (c + 1), m.LevelsMain.transform, c == 0);
+            for (int i = 0; i < 10; i++) m.levels.levelLocks[c * 10 + i] = O("Lock", O("Level" + (c * 10 + i + 1), m.levels.chapters[c].transform).transform);
+        }
+
+        m.StoreScreen = O("StoreScreen", ui);
+        m.StoreScreen.transform.localEulerAngles = new Vector3(0f, 0f, -180f);
+        var store = C<NewStoreScript>("Store", m.StoreScreen.transform);
+        m.StorePrefab = store.gameObject;
+        store.gameObject.AddComponent<tk2dUIScrollableArea>();
+        store.boughtMarks = Marks("Bought", store.transform, 4);
+        store.equippedMarks = Marks("Equipped", store.transform, 4);
+        store.inAppPanel = O("InAppPanel", store.transform, false);
+
+        m.player = new GameObject("Player");
+        var controller = m.player.AddComponent<Controller3DExample1>();
+        controller.weapons = Marks("Weapon", m.player.transform, 4);
+        controller.Target = O("Inside", ui).transform;
+        controller.Agent = m.player.AddComponent<NavMeshAgent>();
+        m.playerAnim = m.player.AddComponent<Animator>();
+        C<EnterExitDoor>("DoorTrigger", m.player.transform);
+    }
+
+    static MainMenu Menu => Object.FindObjectOfType<MainMenu>();
+
+    static void Load()
+    {
+        Application.LoadLevel("MainMenu");
+        Program.Steps(2);
+    }
+
+    static void Press(string message, int steps)
+    {
+        Menu.SendMessage(message);
+        Program.Steps(steps);
+    }
+
+    static void Print(string line) => System.Console.WriteLine("Menu: " + line);
+
+    public static void Run()
+    {
+        Load();
+        Print("coins " + Menu.coinCurrency.text + ", cash " + Menu.cashCurrency.text + ", XP level " + Menu.levelNumber.text + ", energy " + EnergyManager.EnergyValue);
+        Press("OnPlayButtonPressed", 150);
+        Print("Play with tutorials to do: level " + Constants.Selected_Level + ", loaded " + Application.loadedLevelName + " for " + SwitchScreenScript.Target);
+        foreach (var t in new[] { "Movement", "Fight", "FireExtinguisher", "Cart", "GunFire" }) PlayerPrefs.SetInt(t + "Tutorial", 1);
+        Load();
+        Press("OnPlayButtonPressed", 150);
+        Print("Play on the first launch: energy " + EnergyManager.EnergyValue + ", loaded " + Application.loadedLevelName);
+        Load();
+        Press("OnPlayButtonPressed", 30);
+        Print("Play later: view " + Menu.currentView + ", chapter 1 shown " + Menu.levels.chapters[0].activeSelf + ", modes shown " + Menu.ModeObj.activeSelf);
+        Press("OnBackButtonPressed", 60);
+        Press("onStorePressed", 30);
+        Print("back, then store: view " + Menu.currentView + ", play button shown " + Menu.PlayButton.activeSelf);
+    }
+}
