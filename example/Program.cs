@@ -37,5 +37,6 @@ public static class Program
     {
         RegisterLevels();
         WorldScene.Run();
+        WarriorScene.Run();
     }
 }

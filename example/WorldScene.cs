@@ -7,6 +7,7 @@ public static class WorldScene
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
+        WarriorScene.Build(camera.transform);
     }
 
     public static void Run()
