@@ -38,6 +38,7 @@ public static class Program
     {
         RegisterLevels();
         WorldScene.Run();
+        WarriorScene.Run();
         MenuScene.Run();
     }
 }
