@@ -6,6 +6,7 @@ public static class Program
     public static void RegisterLevels()
     {
         Application.RegisterLevel(0, "DemoWorld", WorldScene.Build);
+        Application.RegisterLevel(2, "AgentEscape", GameplayScene.Build);
     }
 
     public static void Steps(int count, float deltaTime = 0.02f)
@@ -37,5 +38,6 @@ public static class Program
     {
         RegisterLevels();
         WorldScene.Run();
+        GameplayScene.Run();
     }
 }

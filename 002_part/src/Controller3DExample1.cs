@@ -31,7 +31,7 @@ public class Controller3DExample1 : MonoBehaviour {
 
     public void togglePosition()
     {
-       
+        Agent.SetDestination(Target.position);
     }
 
     void Start()
