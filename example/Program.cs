@@ -7,6 +7,7 @@ public static class Program
     {
         Application.RegisterLevel(0, "DemoWorld", WorldScene.Build);
         Application.RegisterLevel(1, "MainMenu", MenuScene.Build);
+        Application.RegisterLevel(2, "AgentEscape", GameplayScene.Build);
     }
 
     public static void Steps(int count, float deltaTime = 0.02f)
@@ -40,5 +41,6 @@ public static class Program
         WorldScene.Run();
         WarriorScene.Run();
         MenuScene.Run();
+        GameplayScene.Run();
     }
 }
