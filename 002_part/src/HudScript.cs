@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HudScript : MonoBehaviour
+{
+    public LevelCompleteFailScript levelCompleteScreen;
+
+    public void lvlComplete(bool failed)
+    {
+        levelCompleteScreen.gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,5 @@
+public static class LMC
+{
+    public static bool isTestMode;
+    public static LevelData currentLevelData;
+}
