@@ -93,6 +93,20 @@ public static class GameplayScene
         c.SuperMoveBar = Make("SuperMoveBar", ui.transform).AddComponent<tk2dUIProgressBar>();
         c.fireExtBar = Make("FireExtBar", ui.transform).AddComponent<tk2dUIProgressBar>();
         c.clip = Make("ExtinguisherClip", ui.transform).AddComponent<tk2dClippedSprite>();
+
+        LMC.isTestMode = true;
+        var script = player.AddComponent<PlayerScript>();
+        script.controlScript = c;
+        script.guns = new[] { c.gun };
+        var hud = Make("HUD", ui.transform).AddComponent<HudScript>();
+        hud.levelCompleteScreen = Hidden(Make("LevelComplete", hud.transform)).AddComponent<LevelCompleteFailScript>();
+        var levels = Make("LevelSwitchHandler").AddComponent<LevelSwitchHandler>();
+        levels.player = script;
+        levels.hud = hud;
+        levels.SADstartingPos = new[] { Make("SADStart0", null, -3f).transform, Make("SADStart1", null, -3f, 0f, 3f).transform };
+        levels.SADstartingPos[1].rotation = Quaternion.Euler(0f, 180f, 0f);
+        levels.PABstartingPos = new[] { Make("PABStart0", null, 3f, 0f, -3f).transform };
+        levels.lvlData = new LevelData { SADLevelPosition = 1 };
     }
 
     public static void Run()
@@ -117,5 +131,13 @@ public static class GameplayScene
         Player.GetComponent<Controller3DExample1>().togglePosition();
         Program.Steps(100);
         System.Console.WriteLine("togglePosition -> player at " + Player.transform.position);
+        var levels = Object.FindObjectOfType<LevelSwitchHandler>();
+        levels.setStartingPosition();
+        levels.startMovement();
+        System.Console.WriteLine("Level start: player at " + Player.transform.position + ", facing " + Player.transform.eulerAngles.y);
+        levels.OnLevelComplete();
+        System.Console.WriteLine("Level complete: screen shown " + levels.hud.levelCompleteScreen.gameObject.activeSelf + ", control " + c.enabled + ", escape level " + PreferenceManager.getEscapeLevel());
+        levels.hud.levelCompleteScreen.SendMessage("OnContinueButtonPressed");
+        System.Console.WriteLine("Continue: control " + c.enabled + ", starting point shown " + levels.SADstartingPos[1].gameObject.activeSelf);
     }
 }

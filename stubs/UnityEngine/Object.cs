@@ -105,6 +105,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Call(methodName, value);
         }
 
