@@ -24,7 +24,8 @@ public class WorldTests
     public void CreateFloorLaysTiles()
     {
         Load();
-        var parts = GameObject.Find("Ground").transform.Cast<Transform>().ToList();
+        var ground = GameObject.Find("Ground").transform;
+        var parts = Enumerable.Range(0, ground.childCount).Select(ground.GetChild).ToList();
         var tiles = parts.Where(t => t.name == "Floor(Clone)").ToList();
         Assert.Equal(9, tiles.Count);
         Assert.All(tiles, t => Assert.Same(t.GetComponent<MeshFilter>().sharedMesh, t.GetComponent<MeshCollider>().sharedMesh));

@@ -12,7 +12,7 @@ public struct Vector3
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public Vector3(float x, float y) : this(x, y, 0) { }
     public static readonly Vector3 zero = new(0, 0, 0), one = new(1, 1, 1), up = new(0, 1, 0), down = new(0, -1, 0),
-        forward = new(0, 0, 1), back = new(0, 0, -1), right = new(1, 0, 0), left = new(-1, 0, 0);
+        forward = new(0, 0, 1), back = new(0, 0, -1), right = new(1, 0, 0);
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => (float)Math.Sqrt(sqrMagnitude);
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -91,11 +91,7 @@ public struct Quaternion
     }
     public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
     public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => SN.Quaternion.Lerp(a.N(), b.N(), Mathf.Clamp01(t)).U();
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SN.Quaternion.Slerp(a.N(), b.N(), Mathf.Clamp01(t)).U();
-    public static Quaternion AngleAxis(float angle, Vector3 axis) =>
-        axis.magnitude > 1e-5f ? SN.Quaternion.CreateFromAxisAngle(axis.normalized.N(), angle * Mathf.Deg2Rad).U() : identity;
     static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public static float Angle(Quaternion a, Quaternion b) { float d = Math.Min(Math.Abs(Dot(a, b)), 1f); return d > 0.999999f ? 0 : (float)Math.Acos(d) * 2 * Mathf.Rad2Deg; }
     public static Quaternion operator *(Quaternion a, Quaternion b) => (a.N() * b.N()).U();
     public static Vector3 operator *(Quaternion q, Vector3 v) => SN.Vector3.Transform(v.N(), q.N()).U();
     public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
@@ -108,24 +104,20 @@ public struct Matrix4x4
 {
     // Column-major as in Unity: the same memory layout as the transposed System.Numerics matrix.
     public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
-    public static Matrix4x4 identity => SN.Matrix4x4.Identity.U();
     public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) =>
         (SN.Matrix4x4.CreateScale(s.N()) * SN.Matrix4x4.CreateFromQuaternion(q.N()) * SN.Matrix4x4.CreateTranslation(pos.N())).U();
     public Matrix4x4 inverse => SN.Matrix4x4.Invert(this.N(), out var r) ? r.U() : default;
     public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => (b.N() * a.N()).U();
     public Vector3 MultiplyPoint3x4(Vector3 p) => SN.Vector3.Transform(p.N(), this.N()).U();
-    public Vector3 MultiplyPoint(Vector3 p) { var v = SN.Vector4.Transform(p.N(), this.N()); return new Vector3(v.X, v.Y, v.Z) * (1f / v.W); }
-    public Vector3 MultiplyVector(Vector3 v) => SN.Vector3.TransformNormal(v.N(), this.N()).U();
 }
 
 public static class Mathf
 {
     public const float PI = (float)Math.PI, Deg2Rad = PI * 2f / 360f, Rad2Deg = 1f / Deg2Rad;
-    public const float Infinity = float.PositiveInfinity, NegativeInfinity = float.NegativeInfinity, Epsilon = float.Epsilon;
+    public const float Infinity = float.PositiveInfinity;
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Tan(float f) => (float)Math.Tan(f);
-    public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     public static float Abs(float f) => Math.Abs(f);
     public static int Abs(int v) => Math.Abs(v);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
@@ -141,9 +133,6 @@ public static class Mathf
     public static float Sign(float f) => f >= 0f ? 1f : -1f;
     public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
     public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
     public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) =>
         SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
     public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
@@ -165,7 +154,7 @@ public struct Color
     public float r, g, b, a;
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
-    public static readonly Color black = new(0, 0, 0, 1), white = new(1, 1, 1, 1), clear = new(0, 0, 0, 0), red = new(1, 0, 0, 1);
+    public static readonly Color black = new(0, 0, 0, 1), white = new(1, 1, 1, 1);
     public static bool operator ==(Color l, Color r)
     {
         float dr = l.r - r.r, dg = l.g - r.g, db = l.b - r.b, da = l.a - r.a;
@@ -195,11 +184,6 @@ public struct Bounds
     public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
     public Vector3 min => center - extents;
     public Vector3 max => center + extents;
-    public bool Contains(Vector3 p)
-    {
-        Vector3 lo = min, hi = max;
-        return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-    }
     public void Encapsulate(Vector3 p)
     {
         Vector3 lo = min, hi = max;
@@ -208,7 +192,6 @@ public struct Bounds
         extents = (hi - lo) * 0.5f;
         center = lo + extents;
     }
-    public void Encapsulate(Bounds b) { Encapsulate(b.center - b.extents); Encapsulate(b.center + b.extents); }
 }
 
 public struct Rect

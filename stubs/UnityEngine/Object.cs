@@ -36,8 +36,6 @@ namespace UnityEngine
 
         internal Object Copy() => (Object)MemberwiseClone();
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, Quaternion.identity);
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 
         public static Object FindObjectOfType(Type type) =>
@@ -54,8 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
 
         public Transform transform { get; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -360,7 +356,7 @@ namespace UnityEngine
                     foreach (var b in g.components.OfType<Behaviour>().ToList()) Wake(b);
         }
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -371,11 +367,8 @@ namespace UnityEngine
             finally { loading = wasLoading; }
             copy.name = source.name + "(Clone)";
             foreach (var c in map.Values.OfType<Component>()) Remap(c, map);
-            if (position.HasValue)
-            {
-                copy.transform.position = position.Value;
-                copy.transform.rotation = rotation;
-            }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             foreach (var g in map.Values.OfType<GameObject>())
                 if (!loading && g.activeInHierarchy)
                     foreach (var b in g.components.OfType<Behaviour>().ToList()) Wake(b);

@@ -128,13 +128,11 @@ namespace UnityEngine
 
         public float drag;
 
-        public float mass = 1f;
-
         public bool useGravity = true;
 
         public RigidbodyConstraints constraints;
 
-        public void AddForce(Vector3 force) => velocity = velocity + force * (Time.fixedDeltaTime / mass);
+        public void AddForce(Vector3 force) => velocity = velocity + force * Time.fixedDeltaTime;
     }
 
     public class CharacterController : Component { }

@@ -65,8 +65,6 @@ namespace UnityEngine
 
         public static int targetFrameRate = -1;
 
-        public static int loadedLevel { get; private set; }
-
         public static string loadedLevelName { get; private set; } = "";
 
         // The host's part: the levels that the build settings would list.
@@ -78,7 +76,6 @@ namespace UnityEngine
 
         static void Load(int index, string name)
         {
-            loadedLevel = index;
             loadedLevelName = name;
             if (!levels.TryGetValue(index, out var level)) return;
             Engine.Clear();
@@ -122,11 +119,7 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => values[key] = value;
 
-        public static bool HasKey(string key) => values.ContainsKey(key);
-
         public static void DeleteAll() => values.Clear();
-
-        public static void Save() { }
     }
 
     public static class Random
@@ -135,7 +128,6 @@ namespace UnityEngine
 
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 
     public enum HumanBodyBones

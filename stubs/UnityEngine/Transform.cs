@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform hierarchy (UnityEngine); not the real engine.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -88,7 +87,5 @@ namespace UnityEngine
                 if ((current = current?.children.FirstOrDefault(c => c.name == part)) == null) return null;
             return current;
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 }
