@@ -3,7 +3,7 @@ using UnityEngine;
 // Level 1: the main menu of part 002. Screens slide between a shown (0) and a hidden (1) place; buttons send their message to the menu.
 public static class MenuScene
 {
-    static GameObject O(string name, Transform parent, bool active = true)
+    static GameObject Make(string name, Transform parent, bool active = true)
     {
         var g = new GameObject(name);
         g.transform.SetParent(parent, false);
@@ -11,11 +11,11 @@ public static class MenuScene
         return g;
     }
 
-    static T C<T>(string name, Transform parent) where T : Component => O(name, parent).AddComponent<T>();
+    static T Make<T>(string name, Transform parent) where T : Component => Make(name, parent).AddComponent<T>();
 
     static AnimateTweenUsingPositionArray Slide(string name, Transform parent, Vector3 shown)
     {
-        var s = C<AnimateTweenUsingPositionArray>(name, parent);
+        var s = Make<AnimateTweenUsingPositionArray>(name, parent);
         s.positions = new[] { shown, shown + new Vector3(0f, 20f, 0f) };
         s.transform.position = s.positions[1];
         return s;
@@ -24,7 +24,7 @@ public static class MenuScene
     static GameObject[] Marks(string name, Transform parent, int count)
     {
         var marks = new GameObject[count];
-        for (int i = 0; i < count; i++) marks[i] = O(name, O(name + " item " + (i + 1), parent).transform);
+        for (int i = 0; i < count; i++) marks[i] = Make(name, Make(name + " item " + (i + 1), parent).transform);
         return marks;
     }
 
@@ -34,41 +34,41 @@ public static class MenuScene
         var m = new GameObject("MainMenu").AddComponent<MainMenu>();
         var ui = m.transform;
         m.anim = m.gameObject.AddComponent<Animator>();
-        m.fadeOverlay = C<CameraFade>("Fade", ui);
-        m.door = O("Door", ui);
-        m.waitingBG = O("WaitingBG", ui);
-        m.PlayButton = O("PlayButton", ui);
-        m.ModeObj = O("Modes", ui, false);
-        m.WeaponLockingItem = O("WeaponLock", ui);
-        m.connectingScreenTxt = C<TextMesh>("Connecting", ui);
-        m.energyRefillSound = C<AudioSource>("RefillSound", ui);
-        m.energyConsumedSound = C<AudioSource>("EnergySound", ui);
-        m.levelUpSound = C<AudioSource>("LevelUpSound", ui);
+        m.fadeOverlay = Make<CameraFade>("Fade", ui);
+        m.door = Make("Door", ui);
+        m.waitingBG = Make("WaitingBG", ui);
+        m.PlayButton = Make("PlayButton", ui);
+        m.ModeObj = Make("Modes", ui, false);
+        m.WeaponLockingItem = Make("WeaponLock", ui);
+        m.connectingScreenTxt = Make<TextMesh>("Connecting", ui);
+        m.energyRefillSound = Make<AudioSource>("RefillSound", ui);
+        m.energyConsumedSound = Make<AudioSource>("EnergySound", ui);
+        m.levelUpSound = Make<AudioSource>("LevelUpSound", ui);
 
-        var bar = C<TopBarManipulator>("TopBar", ui);
+        var bar = Make<TopBarManipulator>("TopBar", ui);
         m.TopBar = bar.gameObject;
-        bar.menuItems = O("MenuItems", bar.transform);
-        m.StoreButton = O("StoreButton", bar.menuItems.transform);
-        m.LeaderBoardButton = O("LeaderboardButton", bar.menuItems.transform);
-        m.coinCurrency = C<TextMesh>("Coins", bar.transform);
-        m.cashCurrency = C<TextMesh>("Cash", bar.transform);
-        m.levelNumber = C<TextMesh>("Level", bar.transform);
-        m.levelBar = O("LevelBar", bar.transform).transform;
-        m.mEnergyBar = C<EnergyBar>("EnergyBar", bar.transform);
+        bar.menuItems = Make("MenuItems", bar.transform);
+        m.StoreButton = Make("StoreButton", bar.menuItems.transform);
+        m.LeaderBoardButton = Make("LeaderboardButton", bar.menuItems.transform);
+        m.coinCurrency = Make<TextMesh>("Coins", bar.transform);
+        m.cashCurrency = Make<TextMesh>("Cash", bar.transform);
+        m.levelNumber = Make<TextMesh>("Level", bar.transform);
+        m.levelBar = Make("LevelBar", bar.transform).transform;
+        m.mEnergyBar = Make<EnergyBar>("EnergyBar", bar.transform);
 
         m.BackButton = Slide("BackButton", ui, new Vector3(-8f, 4f, 0f));
         m.Energy = Slide("EnergyView", ui, Vector3.zero);
-        m.energyFillButton = O("RefillButton", m.Energy.transform);
-        m.energyFillText = C<TextMesh>("FillText", m.Energy.transform);
-        m.energyTime = C<TextMesh>("Time", m.Energy.transform);
+        m.energyFillButton = Make("RefillButton", m.Energy.transform);
+        m.energyFillText = Make<TextMesh>("FillText", m.Energy.transform);
+        m.energyTime = Make<TextMesh>("Time", m.Energy.transform);
         m.LevelScreen = Slide("StoryLevels", ui, Vector3.zero);
         m.RiotLevelScreen = Slide("RiotLevels", ui, Vector3.zero);
         m.RateUs = Slide("RateUs", ui, Vector3.zero);
         m.LevelUp = Slide("LevelUp", ui, Vector3.zero);
-        m.levelUpScreenVal = C<TextMesh>("Value", m.LevelUp.transform);
-        m.levelUpScreenReward = C<TextMesh>("Reward", m.LevelUp.transform);
+        m.levelUpScreenVal = Make<TextMesh>("Value", m.LevelUp.transform);
+        m.levelUpScreenReward = Make<TextMesh>("Reward", m.LevelUp.transform);
         m.IAPScreen = Slide("IAPScreen", ui, Vector3.zero);
-        m.IAPScreen.gameObject.AddComponent<IAPScreenManager>().cashPanel = O("CashPanel", m.IAPScreen.transform, false);
+        m.IAPScreen.gameObject.AddComponent<IAPScreenManager>().cashPanel = Make("CashPanel", m.IAPScreen.transform, false);
 
         m.LevelsMain = Slide("LevelsMain", ui, Vector3.zero);
         m.levels = m.LevelsMain.gameObject.AddComponent<LevelButtonsInitializer>();
@@ -76,26 +76,26 @@ public static class MenuScene
         m.levels.levelLocks = new GameObject[30];
         for (int c = 0; c < 3; c++)
         {
-            m.levels.chapters[c] = O("Chapter" + (c + 1), m.LevelsMain.transform, c == 0);
-            for (int i = 0; i < 10; i++) m.levels.levelLocks[c * 10 + i] = O("Lock", O("Level" + (c * 10 + i + 1), m.levels.chapters[c].transform).transform);
+            m.levels.chapters[c] = Make("Chapter" + (c + 1), m.LevelsMain.transform, c == 0);
+            for (int i = 0; i < 10; i++) m.levels.levelLocks[c * 10 + i] = Make("Lock", Make("Level" + (c * 10 + i + 1), m.levels.chapters[c].transform).transform);
         }
 
-        m.StoreScreen = O("StoreScreen", ui);
+        m.StoreScreen = Make("StoreScreen", ui);
         m.StoreScreen.transform.localEulerAngles = new Vector3(0f, 0f, -180f);
-        var store = C<NewStoreScript>("Store", m.StoreScreen.transform);
+        var store = Make<NewStoreScript>("Store", m.StoreScreen.transform);
         m.StorePrefab = store.gameObject;
         store.gameObject.AddComponent<tk2dUIScrollableArea>();
         store.boughtMarks = Marks("Bought", store.transform, 4);
         store.equippedMarks = Marks("Equipped", store.transform, 4);
-        store.inAppPanel = O("InAppPanel", store.transform, false);
+        store.inAppPanel = Make("InAppPanel", store.transform, false);
 
         m.player = new GameObject("Player");
         var controller = m.player.AddComponent<Controller3DExample1>();
         controller.weapons = Marks("Weapon", m.player.transform, 4);
-        controller.Target = O("Inside", ui).transform;
+        controller.Target = Make("Inside", ui).transform;
         controller.Agent = m.player.AddComponent<NavMeshAgent>();
         m.playerAnim = m.player.AddComponent<Animator>();
-        C<EnterExitDoor>("DoorTrigger", m.player.transform);
+        Make<EnterExitDoor>("DoorTrigger", m.player.transform);
     }
 
     static MainMenu Menu => Object.FindObjectOfType<MainMenu>();

@@ -108,7 +108,8 @@ public static class WorldScene
     {
         Application.LoadLevel(0);
         Program.Steps(2);
-        Transform view = Camera.main.transform, water = GameObject.FindGameObjectWithTag("Water").transform;
+        Transform view = Camera.main.transform, water = GameObject.Find("Water(Clone)").transform;
+        view.GetComponent<CharacterCamera>().enabled = false;
         var fog = new ParticleSystem.Particle[3];
         GameObject.Find("Fog").GetComponent<ParticleSystem>().GetParticles(fog);
         Say($"{GameObject.Find("Ground").transform.childCount} floor parts, fog red {fog[1].color.r} {fog[2].color.r}, life {fog[0].lifetime}");
