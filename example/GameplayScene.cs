@@ -5,13 +5,7 @@ public static class GameplayScene
 {
     public static GameObject Player;
 
-    static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
-    {
-        var g = new GameObject(name);
-        g.transform.SetParent(parent, false);
-        g.transform.localPosition = new Vector3(x, y, z);
-        return g;
-    }
+    static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f) => Program.Make(name, new Vector3(x, y, z), parent);
 
     static GameObject Button(string name)
     {

@@ -5,8 +5,7 @@ public static class MenuScene
 {
     static GameObject Make(string name, Transform parent, bool active = true)
     {
-        var g = new GameObject(name);
-        g.transform.SetParent(parent, false);
+        var g = Program.Make(name, default, parent);
         g.SetActive(active);
         return g;
     }

@@ -15,6 +15,15 @@ public static class Program
         for (int i = 0; i < count; i++) Engine.Step(deltaTime);
     }
 
+    // An empty object at a local position under parent, as the editor's scene holds it.
+    public static GameObject Make(string name, Vector3 at = default, Transform parent = null)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent, false);
+        g.transform.localPosition = at;
+        return g;
+    }
+
     // A placeholder for missing art: a flat grid of cells x cells quads, size wide, centred on the origin, facing up.
     public static Mesh Plane(float size, int cells)
     {

@@ -11,14 +11,6 @@ public static class WarriorScene
         return g;
     }
 
-    static Transform Child(string name, Transform parent, Vector3 at)
-    {
-        var t = new GameObject(name).transform;
-        t.parent = parent;
-        t.localPosition = at;
-        return t;
-    }
-
     public static void Build(Transform camera)
     {
         Box("Ground", 40, -0.5f, 0, new Vector3(20, 1, 20));
@@ -33,11 +25,11 @@ public static class WarriorScene
         capsule.height = 1.8f;
         warrior.AddComponent<Character3rdPerson>().relativeCamera = camera;
         warrior.AddComponent<SwordStates>();
-        var body = Child("Body", warrior.transform, Vector3.zero);
+        var body = Program.Make("Body", Vector3.zero, warrior.transform).transform;
         Vector3 side = Vector3.right * 0.3f, top = Vector3.up * 1.8f;
         body.gameObject.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { vertices = new[] { -side, side, top - side, top + side }, triangles = new[] { 0, 2, 1, 1, 2, 3 } };
-        Child("LeftHand", body, Vector3.up * 0.8f - side);
-        Child("RightHand", body, Vector3.up * 0.8f + side);
+        Program.Make("LeftHand", Vector3.up * 0.8f - side, body);
+        Program.Make("RightHand", Vector3.up * 0.8f + side, body);
         var sword = Box("Sword", 40.5f, 0.05f, -5, new Vector3(0.1f, 0.1f, 1), "Sword");
         sword.AddComponent<Rigidbody>();
         var label = sword.AddComponent<LabelTransform>();

@@ -6,7 +6,7 @@ public static class WorldScene
 {
     public static void Build()
     {
-        var camera = Make("Main Camera", new Vector3(-5f, 2f, -15f));
+        var camera = Program.Make("Main Camera", new Vector3(-5f, 2f, -15f));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         var waterFog = camera.AddComponent<CameraWaterFog>();
@@ -19,37 +19,37 @@ public static class WorldScene
         camera.AddComponent<ResetLevel>().resetKey = KeyCode.Backspace;
         var view = camera.transform;
 
-        var prefabs = Make("Prefabs");
+        var prefabs = Program.Make("Prefabs");
         prefabs.SetActive(false);
-        var water = Surface(Make("Water", default, prefabs.transform));
+        var water = Surface(Program.Make("Water", default, prefabs.transform));
         water.tag = "Water";
         water.AddComponent<WaterWave>();
         water.AddComponent<WaterFlipNormals>();
-        var floor = Surface(Make("Floor", default, Make("Ground").transform)).AddComponent<CreateFloor>();
+        var floor = Surface(Program.Make("Floor", default, Program.Make("Ground").transform)).AddComponent<CreateFloor>();
         floor.duplicates = new Vector2(3f, 3f);
         floor.water = new[] { new Vector2(1f, 1f) };
         floor.waterPrefab = water.transform;
-        Make("Water Areas").AddComponent<WaterAreas>().areas = new[] { new WaterArea { bounds = new Bounds(Vector3.one * -5f, Vector3.one * 10f) } };
+        Program.Make("Water Areas").AddComponent<WaterAreas>().areas = new[] { new WaterArea { bounds = new Bounds(Vector3.one * -5f, Vector3.one * 10f) } };
 
-        Make("Sun", new Vector3(100f, 200f, -50f)).AddComponent<Sun>().relativeCamera = view;
-        var fog = Make("Fog", view.position);
+        Program.Make("Sun", new Vector3(100f, 200f, -50f)).AddComponent<Sun>().relativeCamera = view;
+        var fog = Program.Make("Fog", view.position);
         fog.AddComponent<ParticleSystem>().SetParticles(Mist(view.position, 0f, 1f, 10f), 3);
         fog.AddComponent<Fog>().relativeCamera = view;
-        var fireflies = Make("Fireflies", new Vector3(5f, 1f, 5f));
+        var fireflies = Program.Make("Fireflies", new Vector3(5f, 1f, 5f));
         fireflies.AddComponent<ParticleSystem>();
         fireflies.AddComponent<DisableParticleDistance>().distance = 20f;
-        Make("FPS").AddComponent<GUIText>().gameObject.AddComponent<FPS>();
-        var sign = Make("Sign", new Vector3(-5f, 1f, -5f)).AddComponent<LabelTransform>();
+        Program.Make("FPS").AddComponent<GUIText>().gameObject.AddComponent<FPS>();
+        var sign = Program.Make("Sign", new Vector3(-5f, 1f, -5f)).AddComponent<LabelTransform>();
         sign.relativeCamera = view;
         sign.text = "Reset: R";
         sign.offsetWorld = Vector3.up;
         sign.offsetScreen = new Vector2(-150f, 0f);
-        Make("Crate", new Vector3(5f, 0.5f, -5f)).AddComponent<ResetPosition>().useInitialPosition = true;
+        Program.Make("Crate", new Vector3(5f, 0.5f, -5f)).AddComponent<ResetPosition>().useInitialPosition = true;
 
-        var rig = Make("Rig", new Vector3(-10f, 0f, 5f)).transform;
+        var rig = Program.Make("Rig", new Vector3(-10f, 0f, 5f)).transform;
         Bones(rig, false);
-        Bones(Make("Copy", Vector3.right, rig).transform, true);
-        var rock = Make("Rock", new Vector3(8f, 0f, 8f));
+        Bones(Program.Make("Copy", Vector3.right, rig).transform, true);
+        var rock = Program.Make("Rock", new Vector3(8f, 0f, 8f));
         rock.AddComponent<MeshFilter>().sharedMesh = Program.Plane(2f, 1);
         var materials = new[] { new Material(), new Material() };
         foreach (var material in materials)
@@ -59,7 +59,7 @@ public static class WorldScene
         }
         rock.AddComponent<MeshRenderer>().sharedMaterials = materials;
         rock.AddComponent<mipmap2>();
-        var rockCopy = Make("Rock Copy", default, rock.transform);
+        var rockCopy = Program.Make("Rock Copy", default, rock.transform);
         rockCopy.AddComponent<MeshFilter>();
         rockCopy.AddComponent<CopyMesh>().otherMesh = rock.GetComponent<MeshFilter>();
 
@@ -68,14 +68,6 @@ public static class WorldScene
 
     public static ParticleSystem.Particle[] Mist(Vector3 at, params float[] distances) =>
         distances.Select(d => new ParticleSystem.Particle { position = at + Vector3.forward * d, color = Color.white, lifetime = 5f }).ToArray();
-
-    static GameObject Make(string name, Vector3 at = default, Transform parent = null)
-    {
-        var g = new GameObject(name);
-        g.transform.SetParent(parent, false);
-        g.transform.localPosition = at;
-        return g;
-    }
 
     static GameObject Surface(GameObject g)
     {
@@ -89,7 +81,7 @@ public static class WorldScene
     {
         foreach (string name in new[] { "Bip01", "Bip01 Pelvis", "Bip01 Spine" })
         {
-            parent = Make(name, Vector3.up * 0.5f, parent).transform;
+            parent = Program.Make(name, Vector3.up * 0.5f, parent).transform;
             if (copy) parent.gameObject.AddComponent<CopyAnimation>();
         }
     }

@@ -318,6 +318,13 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) ActiveChanged(child.gameObject, nowActive);
         }
 
+        static void WakeAll(IEnumerable<GameObject> built)
+        {
+            foreach (var g in built)
+                if (g.activeInHierarchy)
+                    foreach (var b in g.components.OfType<Behaviour>().ToList()) Wake(b);
+        }
+
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name, bool invoke)
         {
             var r = new Coroutine { owner = owner, routine = routine, name = name, invoke = invoke };
@@ -351,9 +358,7 @@ namespace UnityEngine
             int first = objects.Count;
             try { build(); }
             finally { loading = false; }
-            foreach (var g in objects.Skip(first).ToList())
-                if (g.activeInHierarchy)
-                    foreach (var b in g.components.OfType<Behaviour>().ToList()) Wake(b);
+            WakeAll(objects.Skip(first).ToList());
         }
 
         internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
@@ -369,9 +374,7 @@ namespace UnityEngine
             foreach (var c in map.Values.OfType<Component>()) Remap(c, map);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            foreach (var g in map.Values.OfType<GameObject>())
-                if (!loading && g.activeInHierarchy)
-                    foreach (var b in g.components.OfType<Behaviour>().ToList()) Wake(b);
+            if (!loading) WakeAll(map.Values.OfType<GameObject>());
             return map[original];
         }
 
