@@ -118,7 +118,7 @@ public static class MenuScene
         Load();
         Print("coins " + Menu.coinCurrency.text + ", cash " + Menu.cashCurrency.text + ", XP level " + Menu.levelNumber.text + ", energy " + EnergyManager.EnergyValue);
         Press("OnPlayButtonPressed", 150);
-        Print("Play with tutorials to do: level " + Constants.Selected_Level + ", loaded " + Application.loadedLevelName + " for " + SwitchScreenScript.Target);
+        Print("Play with tutorials to do: level " + Constants.Selected_Level + ", loaded " + Application.loadedLevelName + ", controller in the scene " + (Object.FindObjectOfType<Controller3DExample>() != null));
         foreach (var t in new[] { "Movement", "Fight", "FireExtinguisher", "Cart", "GunFire" }) PlayerPrefs.SetInt(t + "Tutorial", 1);
         Load();
         Press("OnPlayButtonPressed", 150);

@@ -8,6 +8,7 @@ public static class Program
         Application.RegisterLevel(0, "DemoWorld", WorldScene.Build);
         Application.RegisterLevel(1, "MainMenu", MenuScene.Build);
         Application.RegisterLevel(2, "AgentEscape", GameplayScene.Build);
+        Application.RegisterLevel(3, "LoadingScene", () => Make("SwitchScreen").AddComponent<SwitchScreenScript>());
     }
 
     public static void Steps(int count, float deltaTime = 0.02f)

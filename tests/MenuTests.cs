@@ -66,7 +66,8 @@ public class MenuTests
         Assert.Equal((3, "MainMenu"), (Constants.Selected_Level, Application.loadedLevelName));
         Assert.True(menu.fadeOverlay.screenOverlayColor.a > 0f);
         Program.Steps(60);
-        Assert.Equal(("LoadingScene", "AgentEscape", Constants.Android_Scene.GAMEPLAY), (Application.loadedLevelName, SwitchScreenScript.Target, Constants.Current_Scene));
+        Assert.Equal(("AgentEscape", 3, Constants.Android_Scene.GAMEPLAY), (Application.loadedLevelName, Constants.Selected_Level, Constants.Current_Scene));
+        Assert.NotNull(Object.FindObjectOfType<Controller3DExample>());
         Load(() => Constants.SelectedGameMode = Constants.GAME_MODE.RIOT);
         Press("OnPlayButtonPressed", 110);
         Assert.Equal("hintMode", Application.loadedLevelName);
@@ -77,7 +78,7 @@ public class MenuTests
     {
         Load(TutorialsDone);
         Press("OnPlayButtonPressed", 150);
-        Assert.Equal((1, 9, "LoadingScene", false), (Constants.Selected_Level, EnergyManager.EnergyValue, Application.loadedLevelName, isFirstLaunch()));
+        Assert.Equal((1, 9, "AgentEscape", false), (Constants.Selected_Level, EnergyManager.EnergyValue, Application.loadedLevelName, isFirstLaunch()));
         Load(() => { TutorialsDone(); for (int i = 0; i < 10; i++) EnergyManager.UseEnergy(); });
         Press("OnPlayButtonPressed", 150);
         Assert.True(Application.loadedLevelName == "MainMenu" && Shown(menu.Energy) && menu.energyFillButton.activeSelf && !menu.PlayButton.activeSelf);

@@ -4,4 +4,9 @@ using UnityEngine;
 public class SwitchScreenScript : MonoBehaviour
 {
     public static string Target;
+
+    void Start()
+    {
+        Application.LoadLevel(Target);
+    }
 }
