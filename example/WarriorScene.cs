@@ -5,8 +5,8 @@ public static class WarriorScene
 {
     static GameObject Box(string name, float x, float y, float z, Vector3 size, string tag = "Untagged")
     {
-        var g = new GameObject(name) { tag = tag };
-        g.transform.position = new Vector3(x, y, z);
+        var g = Program.Make(name, new Vector3(x, y, z));
+        g.tag = tag;
         g.AddComponent<BoxCollider>().size = size;
         return g;
     }
@@ -16,8 +16,7 @@ public static class WarriorScene
         Box("Ground", 40, -0.5f, 0, new Vector3(20, 1, 20));
         Box("Pool", 40, 3, 5, new Vector3(10, 0, 10), "Water").collider.isTrigger = true;
         Box("Ledge", 40, 1.75f, 7, new Vector3(4, 3.5f, 2));
-        var warrior = new GameObject("Warrior");
-        warrior.transform.position = new Vector3(40, 0, -5);
+        var warrior = Program.Make("Warrior", new Vector3(40, 0, -5));
         warrior.AddComponent<Animator>();
         warrior.AddComponent<Rigidbody>();
         var capsule = warrior.AddComponent<CapsuleCollider>();
