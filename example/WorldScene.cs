@@ -60,7 +60,9 @@ public static class WorldScene
         rock.AddComponent<MeshRenderer>().sharedMaterials = materials;
         rock.AddComponent<mipmap2>();
         var rockCopy = Program.Make("Rock Copy", default, rock.transform);
-        rockCopy.AddComponent<MeshFilter>();
+        var copyMesh = Program.Plane(2f, 1);
+        rockCopy.AddComponent<MeshFilter>().sharedMesh = copyMesh;
+        rockCopy.AddComponent<MeshCollider>().sharedMesh = copyMesh;
         rockCopy.AddComponent<CopyMesh>().otherMesh = rock.GetComponent<MeshFilter>();
 
         WarriorScene.Build(camera.transform);

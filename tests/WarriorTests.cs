@@ -110,6 +110,26 @@ public class WarriorTests
         Assert.False(animator.GetBool("Climb"));
         Assert.Equal(3.5f, warrior.position.y, 2);
         Assert.InRange(warrior.position.z, 6, 8);
+
+        // A ledge too thin for the body ray: the grab keeps the ledge's own point.
+        Load();
+        var ledge = GameObject.Find("Ledge").GetComponent<BoxCollider>();
+        ledge.transform.position = new Vector3(40, 3.45f, 7);
+        ledge.size = new Vector3(4, 0.05f, 2);
+        warrior.position = new Vector3(40, 1, 5.5f);
+        Hold("Jump", true, 1);
+        Assert.True(animator.GetBool("Dangle"));
+
+        // A ledge whose edge is at the world origin, with the floor there put away.
+        Load();
+        GameObject.Find("Ground").SetActive(false);
+        foreach (var name in new[] { "Ledge", "Pool" }) GameObject.Find(name).transform.position -= new Vector3(40, 3.5f, 6);
+        warrior.position = new Vector3(0, -2.5f, -0.5f);
+        Hold("Jump", true, 50);
+        Assert.True(animator.GetBool("Dangle"));
+        Input.SetAxis("Vertical", 1);
+        Program.Steps(1);
+        Assert.True(animator.GetBool("Climb"));
     }
 
     [Fact]

@@ -34,6 +34,8 @@ public class WorldTests
         Assert.Single(parts, t => t.tag == "Water" && t.position == new Vector3(-5f, 0f, -5f));
         Assert.Equal(4, parts.Count(t => t.name == "Floor(Clone)(Clone)"));
         Assert.Null(GameObject.Find("Ground/Floor"));
+        Program.Steps(1);
+        Assert.Equal(parts.Count, ground.childCount);
     }
 
     [Fact]
@@ -186,9 +188,19 @@ public class WorldTests
         var rock = GameObject.Find("Rock");
         var filter = rock.GetComponent<MeshFilter>();
         var shared = filter.sharedMesh;
+        var renderer = rock.GetComponent<Renderer>();
+        var plain = new Material { mainTexture = new Texture() };
+        renderer.sharedMaterials = renderer.sharedMaterials.Append(plain).ToArray();
         Program.Steps(1);
         Assert.NotSame(shared, filter.sharedMesh);
         float bias = rock.GetComponent<mipmap2>().mipmap;
-        Assert.All(rock.GetComponent<Renderer>().sharedMaterials, m => Assert.Equal((bias, bias), (m.mainTexture.mipMapBias, m.GetTexture("_BumpMap").mipMapBias)));
+        Assert.All(renderer.sharedMaterials.SkipLast(1), m => Assert.Equal((bias, bias), (m.mainTexture.mipMapBias, m.GetTexture("_BumpMap").mipMapBias)));
+        Assert.Equal(bias, plain.mainTexture.mipMapBias);
+        var raised = filter.mesh.vertices.Select(v => v + Vector3.up).ToArray();
+        filter.mesh.vertices = raised;
+        Program.Steps(1);
+        var copy = GameObject.Find("Rock/Rock Copy");
+        Assert.Equal(raised, copy.GetComponent<MeshFilter>().mesh.vertices);
+        Assert.Same(copy.GetComponent<MeshFilter>().mesh, copy.GetComponent<MeshCollider>().sharedMesh);
     }
 }

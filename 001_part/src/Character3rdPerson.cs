@@ -319,11 +319,14 @@ public class Character3rdPerson : MonoBehaviour {
 					if (h.collider == collider) continue;
 					float distance = Vector3.Distance(hit.point, h.point);
 					
-					if (distance < Vector3.Distance(bHit.point, hit.point)) bHit = h;
+					if (bHit.collider == null || distance < Vector3.Distance(bHit.point, hit.point)) bHit = h;
 				}
-				dangleHandPosition.x = bHit.point.x;
-				dangleHandPosition.z = bHit.point.z;
-				dangleBodyRotation = Quaternion.LookRotation(-new Vector3(bHit.normal.x, 0, bHit.normal.z));
+				if (bHit.collider != null) {
+					dangleHandPosition.x = bHit.point.x;
+					dangleHandPosition.z = bHit.point.z;
+					dangleBodyRotation = Quaternion.LookRotation(-new Vector3(bHit.normal.x, 0, bHit.normal.z));
+				}
+				else dangleBodyRotation = transform.rotation;
 				
 				currentSwimWeight = 0f;
 			}
@@ -373,7 +376,7 @@ public class Character3rdPerson : MonoBehaviour {
 
 					float dHitpoint = Vector3.Distance(h.point, dangleHandPosition);
 					if (dHitpoint > 1.5f) continue;
-					if (dHitpoint < Vector3.Distance(vhit.point, dangleHandPosition)) {
+					if (!foundvHit || dHitpoint < Vector3.Distance(vhit.point, dangleHandPosition)) {
 						vhit = h;
 						foundvHit = true;
 					}

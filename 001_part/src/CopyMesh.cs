@@ -15,7 +15,8 @@ public class CopyMesh : MonoBehaviour
 
 	public void Update()
 	{
-		this.thisMesh = this.otherMesh.mesh;
+		this.thisMesh.vertices = this.otherMesh.mesh.vertices;
 		MeshCollider meshCollider = base.GetComponent<MeshCollider>();
+		meshCollider.sharedMesh = this.thisMesh;
 	}
 }

@@ -27,7 +27,7 @@ public class CreateFloor : MonoBehaviour
 			for (int j = 0; (float)j < this.duplicates.x; j++)
 			{
 				GameObject tile = (GameObject)UnityEngine.Object.Instantiate(base.gameObject, new Vector3((float)j * tileSize.x - this.duplicates.x * 0.5f * tileSize.x, 0f, (float)i * tileSize.y - this.duplicates.y * 0.5f * tileSize.y), Quaternion.identity);
-				UnityEngine.Object.Destroy(tile.GetComponent<CreateFloor>());
+				UnityEngine.Object.DestroyImmediate(tile.GetComponent<CreateFloor>());
 				tile.transform.parent = base.transform.parent;
 				if (this.hasWater[j, i])
 				{

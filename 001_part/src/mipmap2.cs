@@ -12,7 +12,10 @@ public class mipmap2 : MonoBehaviour
 		{
 			base.renderer.sharedMaterials[i].mainTexture.mipMapBias = this.mipmap;
 			Texture texture = base.renderer.sharedMaterials[i].GetTexture("_BumpMap");
-			texture.mipMapBias = this.mipmap;
+			if (texture != null)
+			{
+				texture.mipMapBias = this.mipmap;
+			}
 			base.renderer.sharedMaterials[i].SetTexture("_BumpMap", texture);
 		}
 	}

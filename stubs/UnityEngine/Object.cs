@@ -29,6 +29,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
+            if (obj) Engine.doomed.Add(obj);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
             if (obj) obj.DestroyNow();
         }
 
@@ -265,6 +270,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
+        internal static readonly List<Object> doomed = new List<Object>();
         internal static bool loading;
         static int frame;
 
@@ -287,6 +293,9 @@ namespace UnityEngine
             Run(all, "LateUpdate");
             GUI.labels.Clear();
             Run(all, "OnGUI");
+            var dead = doomed.ToList();
+            doomed.Clear();
+            dead.ForEach(Object.DestroyImmediate);
         }
 
         static void Run(List<Behaviour> all, string method)
