@@ -23,6 +23,9 @@ public class LevelSwitchTests
         Assert.Equal(new Vector3(3f, 0f, -3f), levels.player.transform.position);
 
         LMC.isTestMode = false;
+        LMC.currentLevelData = new LevelData();
+        levels.setStartingPosition();
+        Assert.Equal(new Vector3(-3f, 0f, 0f), levels.player.transform.position);
         LMC.currentLevelData = null;
         levels.enabled = false;
         levels.enabled = true;

@@ -35,14 +35,14 @@ public class LevelSwitchHandler: MonoBehaviour
 		switch(LMC.currentLevelData.missionType)
 		{
             case LevelData.MissionType.StandAndDeliver:    
-			posNumber = lvlData.SADLevelPosition;
+			posNumber = LMC.currentLevelData.SADLevelPosition;
 			currentStartPos = 	SADstartingPos[posNumber];
 			player.transform.position = currentStartPos.transform.position;
 			player.transform.eulerAngles = currentStartPos.transform.eulerAngles;
 			break;
 		
             case LevelData.MissionType.PointAtoB:    
-			posNumber = lvlData.PABLevelPosition;
+			posNumber = LMC.currentLevelData.PABLevelPosition;
 			currentStartPos = 	PABstartingPos[posNumber];
 			player.transform.position = currentStartPos.transform.position;
 			player.transform.eulerAngles = currentStartPos.transform.eulerAngles;
