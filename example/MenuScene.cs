@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Level 1: the main menu of part 002. Screens slide between a shown (0) and a hidden (1) place; buttons send their message to the menu.
+// Level 1: the main menu. Screens slide between a shown (0) and a hidden (1) place; buttons send their message to the menu.
 public static class MenuScene
 {
     static GameObject Make(string name, Transform parent, bool active = true)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Level 0's warrior (part 001) with its sword, labels, camera, ground, pool and ledge.
+// Level 0's warrior with its sword, labels, camera, ground, pool and ledge.
 public static class WarriorScene
 {
     static GameObject Box(string name, float x, float y, float z, Vector3 size, string tag = "Untagged")

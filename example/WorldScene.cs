@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 
-// Level 0: the third-person demo world of part 001.
+// Level 0: the third-person demo world.
 public static class WorldScene
 {
     public static void Build()
