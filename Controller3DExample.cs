@@ -63,20 +63,19 @@ public class Controller3DExample : MonoBehaviour
     public bool ifSneakMode ;
     void Awake()
     {
-        AttackAnimationEventReciever a = GetComponent<AttackAnimationEventReciever>();
+        AttackAnimationEventReciever receiver = GetComponent<AttackAnimationEventReciever>();
         int weapn = PreferenceManager.getItemEquipped() - 1;
         if (Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null)
         {
             weapn = (int)Constants.discountedWeaponInfo.id - 1;
         }
-        a.weapon = weapons[0];
+        receiver.weapon = weapons[0];
     }
-    public void UpdateWeapon(int @var)
+    public void UpdateWeapon(int index)
     {
-        int a =  @var;
-        GetComponent<AttackAnimationEventReciever>().weapon = weapons[a];
+        GetComponent<AttackAnimationEventReciever>().weapon = weapons[index];
         GetComponent<AttackAnimationEventReciever>().weapon.SetIsPlayer(true);
-        weapons[a].gameObject.SetActive(true);
+        weapons[index].gameObject.SetActive(true);
     }
 
     public void FiringJoyStickControl()
@@ -243,10 +242,10 @@ public class Controller3DExample : MonoBehaviour
                 }
                 else
                 {
-                    float num = Mathf.Sqrt((inputMovement1.z * inputMovement1.z) + (inputMovement1.x * inputMovement1.x));
+                    float magnitude = Mathf.Sqrt((inputMovement1.z * inputMovement1.z) + (inputMovement1.x * inputMovement1.x));
 
-                    if (num > 0 && num < 0.4f) { num = 0; }
-                    prev_Value = Mathf.Lerp(prev_Value, num * 6f, lerpFactor);
+                    if (magnitude > 0 && magnitude < 0.4f) { magnitude = 0; }
+                    prev_Value = Mathf.Lerp(prev_Value, magnitude * 6f, lerpFactor);
 
 
                     if (!Constants.inTruck)
@@ -386,9 +385,8 @@ public class Controller3DExample : MonoBehaviour
 
     public void OnSuperMoveStart()
     {
-        int num = 3;
-        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(num);
-        gameObject.GetComponent<AttackAnimationEventReciever>().weapon = gameObject.GetComponent<AttackAnimationEventReciever>().playerHandComponents[num].GetComponent<WeaponCollisionCheck>();
+        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(3);
+        gameObject.GetComponent<AttackAnimationEventReciever>().weapon = gameObject.GetComponent<AttackAnimationEventReciever>().playerHandComponents[3].GetComponent<WeaponCollisionCheck>();
 
         //tutorial black screen
         GameObject tutorial = GameObject.Find("Tutorial");
@@ -553,8 +551,7 @@ public class Controller3DExample : MonoBehaviour
     {
         StartCoroutine(decreaseExtinguisherCapacity());
         playerAnim.SetFloat("IdelEmptyHandorNot", 0.0f);
-        int num = 0;
-        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(num);
+        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(0);
 
         playerAnim.SetBool("clearFireWithExtinguisher", true);
         temp.enabled = true;
@@ -583,8 +580,7 @@ public class Controller3DExample : MonoBehaviour
     public void clearFireWithHose()
     {
         playerAnim.SetFloat("IdelEmptyHandorNot", 0.0f);
-        int num = 1;
-        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(num);
+        gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(1);
         playerAnim.SetBool("clearFireWithHose", true);
     }
 
@@ -657,8 +653,7 @@ public class Controller3DExample : MonoBehaviour
 		if( playerAnim )
 		{
 			playerAnim.SetFloat( "IdelEmptyHandorNot", 1.0f );
-            int num = 2;
-            gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(num);
+            gameObject.GetComponent<AttackAnimationEventReciever>().enableComponent(2);
             isAttacking = true;
 			UpdateAttackStateMachine();
 			playerAnim.SetInteger( "AttackType", 0 );
@@ -669,11 +664,9 @@ public class Controller3DExample : MonoBehaviour
 	{
         no_of_taps += 1;
         if (Constants.AttackEnabled)  {
-            int num = 0;
             isAttacking = true;
             UpdateAttackStateMachine();
-            num = 5;
-            playerAnim.SetInteger("AttackType", num);
+            playerAnim.SetInteger("AttackType", 5);
             no_of_taps = 0;
         }
 	}
