@@ -22,20 +22,19 @@ public class CreateFloor : MonoBehaviour
 		{
 			this.hasWater[(int)waterTile.x, (int)waterTile.y] = true;
 		}
-		for (int i = 0; (float)i < this.duplicates.y; i++)
+		for (int i = 0; i < this.duplicates.y; i++)
 		{
-			for (int j = 0; (float)j < this.duplicates.x; j++)
+			for (int j = 0; j < this.duplicates.x; j++)
 			{
-				GameObject tile = (GameObject)UnityEngine.Object.Instantiate(base.gameObject, new Vector3((float)j * tileSize.x - this.duplicates.x * 0.5f * tileSize.x, 0f, (float)i * tileSize.y - this.duplicates.y * 0.5f * tileSize.y), Quaternion.identity);
+				GameObject tile = (GameObject)UnityEngine.Object.Instantiate(base.gameObject, new Vector3(j * tileSize.x - this.duplicates.x * 0.5f * tileSize.x, 0f, i * tileSize.y - this.duplicates.y * 0.5f * tileSize.y), Quaternion.identity);
 				UnityEngine.Object.DestroyImmediate(tile.GetComponent<CreateFloor>());
 				tile.transform.parent = base.transform.parent;
 				if (this.hasWater[j, i])
 				{
 					Transform waterInstance = (Transform)UnityEngine.Object.Instantiate(this.waterPrefab, tile.transform.position, tile.transform.rotation);
 					waterInstance.parent = base.transform.parent;
-					float loweredY = tile.transform.position.y - tileWidth;
 					Vector3 position = tile.transform.position;
-					position.y = loweredY;
+					position.y -= tileWidth;
 					tile.transform.position = position;
 					if (i < this.duplicates.y - 1f && !this.hasWater[j, i + 1])
 					{
@@ -49,7 +48,7 @@ public class CreateFloor : MonoBehaviour
 					{
 						GameObject southWall = (GameObject)UnityEngine.Object.Instantiate(tile, tile.transform.position, tile.transform.rotation);
 						southWall.transform.Rotate(90f, 0f, 0f);
-						southWall.transform.position = southWall.transform.position + new Vector3(0f, tileWidth * 0.5f, (0f - tileWidth) * 0.5f);
+						southWall.transform.position = southWall.transform.position + new Vector3(0f, tileWidth * 0.5f, -tileWidth * 0.5f);
 						this.DisplaceVertices(southWall);
 						southWall.transform.parent = base.transform.parent;
 					}
@@ -57,7 +56,7 @@ public class CreateFloor : MonoBehaviour
 					{
 						GameObject westWall = (GameObject)UnityEngine.Object.Instantiate(tile, tile.transform.position, tile.transform.rotation);
 						westWall.transform.Rotate(90f, 90f, 0f);
-						westWall.transform.position = westWall.transform.position + new Vector3((0f - tileWidth) * 0.5f, tileWidth * 0.5f, 0f);
+						westWall.transform.position = westWall.transform.position + new Vector3(-tileWidth * 0.5f, tileWidth * 0.5f, 0f);
 						this.DisplaceVertices(westWall);
 						westWall.transform.parent = base.transform.parent;
 					}

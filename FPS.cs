@@ -19,7 +19,7 @@ public class FPS : MonoBehaviour
 
 	public void Start()
 	{
-		if (!(bool)this.GetComponent<GUIText>())
+		if (!this.GetComponent<GUIText>())
 		{
 			print("FramesPerSecond needs a GUIText component!");
 			base.enabled = false;
@@ -39,7 +39,7 @@ public class FPS : MonoBehaviour
 		this.frames++;
 		if (!(this.timeleft > 0f))
 		{
-			this.GetComponent<GUIText>().text = "FPS = " + (this.accum / (float)this.frames).ToString("f2");
+			this.GetComponent<GUIText>().text = "FPS = " + (this.accum / this.frames).ToString("f2");
 			this.timeleft = this.updateInterval;
 			this.accum = 0f;
 			this.frames = 0;

@@ -20,14 +20,14 @@ public class LabelTransform : MonoBehaviour
 
 	public void Start()
 	{
-		this.relativeCamComponent = (Camera)((Component)this.relativeCamera).GetComponent(typeof(Camera));
+		this.relativeCamComponent = (Camera)this.relativeCamera.GetComponent(typeof(Camera));
 	}
 
 	public void OnGUI()
 	{
 		this.worldToViewportPoint = this.relativeCamComponent.WorldToViewportPoint(this.transform.position + this.offsetWorld);
-		this.position.x = this.worldToViewportPoint.x * (float)Screen.width + this.offsetScreen.x;
-		this.position.y = (1f - this.worldToViewportPoint.y) * (float)Screen.height + this.offsetScreen.y;
+		this.position.x = this.worldToViewportPoint.x * Screen.width + this.offsetScreen.x;
+		this.position.y = (1f - this.worldToViewportPoint.y) * Screen.height + this.offsetScreen.y;
 		this.position.width = 300f;
 		this.position.height = 100f;
 		GUI.Label(this.position, this.text);

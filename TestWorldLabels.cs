@@ -29,14 +29,14 @@ public class TestWorldLabels : MonoBehaviour
 	{
 		if (this.sword.parent != null)
 		{
-			LabelTransform labelTransform = (LabelTransform)((Component)this.sword).GetComponent(typeof(LabelTransform));
+			LabelTransform labelTransform = (LabelTransform)this.sword.GetComponent(typeof(LabelTransform));
 			if (labelTransform != null)
 			{
 				UnityEngine.Object.Destroy(labelTransform);
 			}
 			if (!this.warriorHasLabel)
 			{
-				this.warriorLabel = (LabelTransform)((Component)this.warrior).gameObject.AddComponent(typeof(LabelTransform));
+				this.warriorLabel = (LabelTransform)this.warrior.gameObject.AddComponent(typeof(LabelTransform));
 				this.warriorLabel.text = "Click and hold left mouse button to perform a continuous attack.";
 				this.warriorLabel.offsetWorld = new Vector3(0f, 1.8f, 0f);
 				this.warriorLabel.relativeCamera = this.relativeCamera;
