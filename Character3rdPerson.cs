@@ -365,9 +365,9 @@ public class Character3rdPerson : MonoBehaviour {
 			
 			// CLIMB edge
 			if (Input.GetAxis("Vertical") > 0.5f && !climb) {
-				Ray vratio = new Ray(transform.TransformPoint(0, 3, 1), Vector3.down);
+				Ray vRay = new Ray(transform.TransformPoint(0, 3, 1), Vector3.down);
 	
-				RaycastHit[] vhits = Physics.RaycastAll(vratio);
+				RaycastHit[] vhits = Physics.RaycastAll(vRay);
 				RaycastHit vhit = new RaycastHit();
 				bool foundvHit = false;
 				foreach(RaycastHit h in vhits) {
