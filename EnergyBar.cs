@@ -5,6 +5,6 @@ public class EnergyBar : MonoBehaviour
 {
     public void updateBar(float value)
     {
-        transform.localScale = new Vector3(value / 10f, 1f, 1f);
+        transform.localScale = new Vector3(value / EnergyManager.MaxEnergy, 1f, 1f);
     }
 }

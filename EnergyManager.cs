@@ -4,8 +4,8 @@ using UnityEngine;
 // Energy to play with: 0 to 10, one unit back every 600 s of real time while below 10, kept in PlayerPrefs.
 public static class EnergyManager
 {
-    const int MaxEnergy = 10;
-    const float RefillSeconds = 600f;
+    public const int MaxEnergy = 10;
+    public const float RefillSeconds = 600f;
 
     // The time from which the next unit's 600 s count.
     static DateTime RefillStart

@@ -417,11 +417,11 @@ public class MainMenu : MonoBehaviour
     void OnEnergyPressed()
     {
         isEnergyView = true;
-        int timeLeft = (int)(EnergyManager.RemainingSeconds / 600f) + 1;
+        int timeLeft = (int)(EnergyManager.RemainingSeconds / EnergyManager.RefillSeconds) + 1;
         energyTime.text = timeLeft.ToString();
-        energyFillButton.SetActive(EnergyManager.EnergyValue < 10f);
+        energyFillButton.SetActive(EnergyManager.EnergyValue < EnergyManager.MaxEnergy);
         
-        if (EnergyManager.EnergyValue == 10f)
+        if (EnergyManager.EnergyValue == EnergyManager.MaxEnergy)
         {
             energyFillText.text = "YOUR ENERGY IS CURRENTLY FULL"; energyTime.text = " ";
         }
