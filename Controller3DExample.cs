@@ -625,15 +625,15 @@ public class Controller3DExample : MonoBehaviour
        
     }
 
-    IEnumerator DoorUnlocked(GameObject DoorToUnlocK)
+    IEnumerator DoorUnlocked(GameObject door)
     {
         yield return new WaitForSeconds(3f);
         if (Constants.Selected_Level == Constants.KeyTutorialLevel) { 
             Constants.tutorialIncremental++;
         }
 
-        DoorToUnlocK.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
-        unloack_door_sound = DoorToUnlocK.GetComponent<AudioSource>();
+        door.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+        unloack_door_sound = door.GetComponent<AudioSource>();
         unloack_door_sound.Play();
         Constants.firsttimedoorunlocked = true;
         JamJoystick = false;
